@@ -7,7 +7,7 @@ using static Lorlevex.LorlevexApi;
 
 namespace Lorlevex
 {
-    public class ContactWithTeacherForm : BaseForm, ApiListener
+    public class ContactWithTeacherForm : BaseForm, LorlevexApi.ApiListener
     {
 		internal Trial currentTrial;
 		bool isRegistered;

@@ -1,4 +1,3 @@
-using LorlevexApi;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -27,7 +26,7 @@ namespace Lorlevex
         }
     }
 
-    class LectionsChecker : ApiListener
+    class LectionsChecker : LorlevexApi.ApiListener
     {
         public interface LectionsCheckerListener
         {

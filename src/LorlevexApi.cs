@@ -34,7 +34,7 @@ namespace Lorlevex
             {
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 instance = new HttpClient();
-                instance.BaseAddress = new System.Uri("https://driving-school.example");
+                instance.BaseAddress = new System.Uri(Environment.GetEnvironmentVariable("LORLEVEX_API_URL") ?? "https://driving-school.example");
             }
             return instance;
         }

@@ -1,4 +1,3 @@
-using Lorlevex.API;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
