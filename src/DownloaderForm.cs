@@ -76,13 +76,20 @@ namespace Lorlevex
             UIHelpers.showAlert("Ошибка", "Не удалось загрузить материалы курса. Пожалуйста, проверьте подключение к сети Интернет.");
             if (deps.dataManager.needDownloadAppData())
             {
-                Application.Exit();
+                // Mono завершает по Application.Exit только внутренний модальный цикл и теряет выход
+                // из скрытого главного меню: выход - из его цикла, после закрытия этой формы
+                Close();
+                mainForm.BeginInvoke(new Action(() =>
+                {
+                    Application.Exit();
+                    Application.ExitThread();
+                }));
                 return;
             }
             finish();
         }
 
-        //Mono не завершает модальный цикл по Hide, поэтому форма ещё и закрывается
+        //под Mono меню остаётся недоступным, если форму только скрыть, поэтому она ещё и закрывается
         private void finish()
         {
             mainForm.filesDownloaded(this);
