@@ -75,7 +75,8 @@ namespace Lorlevex
 
         private void AnswerStatusForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            trialForm.checkTrialCompleted();
+            // продолжение - в цикле сообщений окна тренировки: его закрытие внутри цикла этого окна теряется
+            trialForm.BeginInvoke(new Action(trialForm.checkTrialCompleted));
         }
 
         protected override void Dispose(bool disposing)

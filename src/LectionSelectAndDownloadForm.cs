@@ -174,8 +174,10 @@ namespace Lorlevex
 
             //тыкнули в строку, тема в порядке - открываем её на чтение
             this.Hide();
-            // The form is hidden rather than closed; mainMenu must be set by the opener.
+            // The form is hidden while the lection is read and closed after it; mainMenu must be
+            // set by the opener.
             mainMenu.openLection(state.theme);
+            Close();
         }
 
         private void startDownload(string text, Theme t)

@@ -34,6 +34,7 @@ namespace Lorlevex
         public void success(int tag, JObject response)
         {
             deps.authManager.saveServerData((JObject)response["data"]);
+            mainForm.readDataFiles();
             Close();
         }
 

@@ -450,6 +450,7 @@ namespace Lorlevex
             flowLayoutPanel1.Controls.Add(panelControls);
             flowLayoutPanel1.Dock = DockStyle.Fill;
             flowLayoutPanel1.FlowDirection = FlowDirection.TopDown;
+            flowLayoutPanel1.WrapContents = false;
             flowLayoutPanel1.Location = new Point(0, 0);
             flowLayoutPanel1.Margin = new Padding(0);
             flowLayoutPanel1.MaximumSize = new Size(500, 0);
@@ -498,6 +499,7 @@ namespace Lorlevex
             flowLayoutPanelRadioButtons.Controls.Add(radioButton4);
             flowLayoutPanelRadioButtons.Controls.Add(radioButton5);
             flowLayoutPanelRadioButtons.FlowDirection = FlowDirection.TopDown;
+            flowLayoutPanelRadioButtons.WrapContents = false;
             flowLayoutPanelRadioButtons.Location = new Point(3, 241);
             flowLayoutPanelRadioButtons.Margin = new Padding(3, 5, 3, 3);
             flowLayoutPanelRadioButtons.Name = "flowLayoutPanelRadioButtons";
@@ -663,6 +665,7 @@ namespace Lorlevex
             flowLayoutPanelMain.Controls.Add(panelTimerStats);
             flowLayoutPanelMain.Dock = DockStyle.Fill;
             flowLayoutPanelMain.FlowDirection = FlowDirection.TopDown;
+            flowLayoutPanelMain.WrapContents = false;
             flowLayoutPanelMain.Location = new Point(0, 0);
             flowLayoutPanelMain.Name = "flowLayoutPanelMain";
             flowLayoutPanelMain.Padding = new Padding(3);
