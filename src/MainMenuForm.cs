@@ -49,6 +49,7 @@ namespace Lorlevex
 
         private void MainMenu_Shown(object sender, EventArgs e)
         {
+            Shown -= MainMenu_Shown;
             // Выбор режима
             bool isRegistered = deps.authManager.isRegistered();
             // A user who is not registered always gets extended mode. A registered user with no
