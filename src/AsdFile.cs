@@ -107,6 +107,8 @@ namespace Lorlevex
 			}
 			catch (Exception e)
 			{
+				// The zip holds the file open until it is disposed.
+				z?.Dispose();
 				File.Delete(path);
 				throw e;
 			}

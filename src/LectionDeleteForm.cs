@@ -72,7 +72,10 @@ namespace Lorlevex
             string text = string.Format("{0} ({1})", 
                 t.theme.ToString(),
                 size);
-            g.DrawString(text, e.Font, new SolidBrush(c), new PointF(e.Bounds.X, e.Bounds.Y));
+            using (SolidBrush brush = new SolidBrush(c))
+            {
+                g.DrawString(text, e.Font, brush, new PointF(e.Bounds.X, e.Bounds.Y));
+            }
             e.DrawFocusRectangle();
 
             //иконку рисуем справа

@@ -86,6 +86,7 @@ namespace Lorlevex
             // refreshes after the dialog.
             deleteForm.parentForm = this;
             deleteForm.ShowDialog();
+            deleteForm.Dispose();
         }
 
 
@@ -106,7 +107,10 @@ namespace Lorlevex
 
             Color c = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? Color.White : (isAccessible ? Color.Black : Color.Gray);
             CheckState t = checkStates[e.Index];
-            g.DrawString(t.theme.ToString(), e.Font, new SolidBrush(c), new PointF(e.Bounds.X, e.Bounds.Y));
+            using (SolidBrush brush = new SolidBrush(c))
+            {
+                g.DrawString(t.theme.ToString(), e.Font, brush, new PointF(e.Bounds.X, e.Bounds.Y));
+            }
             e.DrawFocusRectangle();
 
             //иконки рисуем справа
@@ -146,7 +150,8 @@ namespace Lorlevex
             Rectangle bounds = listBox1.GetItemRectangle(index);
             int d = bounds.Height - 2;
             Rectangle iconRect = new Rectangle(bounds.X + bounds.Width - d - 1, bounds.Y + 1, d, d);
-            if (iconRect.Contains(e.Location))
+            // ACTUAL rows have no icon, so a click there counts as a click on the row.
+            if (downloadState != LectionsChecker.ACTUAL && iconRect.Contains(e.Location))
             {
                 //тыкнули в иконку - начинаем загрузку темы
                 string text = downloadState == LectionsChecker.NOT_DOWNLOADED ? downloadAlert : updateAlert;

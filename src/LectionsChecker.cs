@@ -49,12 +49,13 @@ namespace Lorlevex
         public void downloadLection(Theme t)
         {
             // The server list is the last checkLections response saved by success. With nothing
-            // saved it parses as "{}", and an unknown theme returns without downloading or
-            // notifying.
+            // saved it parses as "{}", and an unknown theme notifies without downloading, so the
+            // listener leaves its waiting state.
             JObject serverJSON = JObject.Parse(Helpers.getSavedString(Constants.SERVER_LECTIONS, "{}"));
             string serverLectionId = t.theme_id.ToString();
             if (!serverJSON.ContainsKey(serverLectionId))
             {
+                notifyStatesUpdated();
                 return;
             }
             JObject inf = (JObject)serverJSON[serverLectionId];
@@ -66,22 +67,27 @@ namespace Lorlevex
             // getAvailableAsdFiles skips it, and prepareDownloadedFile deletes it as a
             // non-matching file.
             string path = filePath(t);
+            // The download goes to a side file, so a failed update keeps the old lection.
+            string downloadPath = path + ".part";
 
             WebClient wc = new WebClient();
             wc.DownloadFileCompleted += (sender, e) =>
             {
-                // A failed or cancelled download leaves the local record unchanged, so the theme
-                // still reads as not downloaded or outdated.
+                wc.Dispose();
+                // A failed or cancelled download leaves the local record and file unchanged, so
+                // the theme still reads as not downloaded or outdated.
                 if (e.Error != null) //при отмене скачивания может возникнуть ошибка
                 {
                     //удаляем файл, чтобы не занимал место, хоть он и не отображается в списке
-                    if (File.Exists(path))
+                    if (File.Exists(downloadPath))
                     {
-                        File.Delete(path);
+                        File.Delete(downloadPath);
                     }
                 }
                 else
                 {
+                    File.Copy(downloadPath, path, true);
+                    File.Delete(downloadPath);
                     //успешно скачали файл - записываем дату лекции
                     JObject localJSON = JObject.Parse(Helpers.getSavedString(Constants.LOCAL_LECTIONS, "{}"));
                     // The server date captured before the download becomes the local date, so the
@@ -97,7 +103,7 @@ namespace Lorlevex
             };
             // This call is asynchronous. Started from the UI thread, WebClient raises the
             // completion event back on that thread.
-            wc.DownloadFileAsync(new Uri(url), path);
+            wc.DownloadFileAsync(new Uri(url), downloadPath);
         }
 
         public void deleteLection(Theme t)

@@ -111,6 +111,9 @@ namespace Lorlevex
             }
             else
             {
+                // The menu may have been hidden for mode selection; filesDownloaded shows it on the
+                // other branch.
+                Show();
                 readDataFiles();
             }
         }
@@ -332,9 +335,12 @@ namespace Lorlevex
             prompt.Controls.Add(textLabel);
             prompt.AcceptButton = confirmation;
 
-            if (prompt.ShowDialog() == DialogResult.OK)
+            DialogResult result = prompt.ShowDialog();
+            string answer = inputBox.Text;
+            prompt.Dispose();
+            if (result == DialogResult.OK)
             {
-                return inputBox.Text;
+                return answer;
             }
             return string.Empty;
         }
@@ -502,6 +508,13 @@ namespace Lorlevex
 
             bw.RunWorkerCompleted += (sender, e) =>
             {
+                // Without the data the buttons stay hidden; AsdFile has deleted a file it could
+                // not read.
+                if (e.Error != null)
+                {
+                    UIHelpers.showAlert("Ошибка", "Не удалось прочитать материалы курса: " + e.Error.Message);
+                    return;
+                }
                 presenterShowButtons();
             };
 
@@ -530,7 +543,8 @@ namespace Lorlevex
             bool registered = deps.authManager.isRegistered();
 
             // btnRegister
-            buttonRegister.Visible = !registered;
+            // While data files load, loadStatusLabel is shown and every menu control stays hidden.
+            buttonRegister.Visible = !registered && !loadStatusLabel.Visible;
             buttonRegister.Text = allCompleted ? "Сброс результатов" : "Вход на новом устройстве";
 
             // Results need registration. Exam and mistakes need registration and an unfinished

@@ -65,17 +65,29 @@ namespace Lorlevex.Tests
         }
 
         [Fact]
-        public void lectionIsOutdatedWhenTheServerDateIsLater()
+        public void lectionIsOutdatedWhenTheServerDateIsLaterAndKeptWhenItsUpdateFails()
         {
             checker.downloadLection(themes[1]);
             waitUpdated();
             Assert.Equal(LectionsChecker.ACTUAL, states()[1]);
+            long size = checker.getCurrentStates(themes)[1].fileSize;
 
             JObject server = JObject.Parse(Helpers.getSavedString(Constants.SERVER_LECTIONS, "{}"));
             server["2"]["date"] = "2099-01-01 00:00:00";
             Helpers.saveString(Constants.SERVER_LECTIONS, server.ToString());
             Assert.Equal(LectionsChecker.EXISTS_BUT_OUTDATED, states()[1]);
             Assert.True(checker.themeFileExists(themes[1]));
+
+            server["2"]["https_link"] = (string)server["2"]["https_link"] + ".missing";
+            Helpers.saveString(Constants.SERVER_LECTIONS, server.ToString());
+            checker.downloadLection(themes[1]);
+            waitUpdated();
+            Assert.Equal(LectionsChecker.EXISTS_BUT_OUTDATED, states()[1]);
+            Assert.Equal(size, checker.getCurrentStates(themes)[1].fileSize);
+
+            // a theme missing from the server list is not downloaded, but the form still hears back
+            checker.downloadLection(new Theme(9, ""));
+            waitUpdated();
         }
     }
 }

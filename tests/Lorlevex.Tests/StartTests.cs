@@ -2,6 +2,8 @@ using Newtonsoft.Json.Linq;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Lorlevex.Tests
@@ -35,6 +37,28 @@ namespace Lorlevex.Tests
                 file.getAllThemesNames().Select(t => t.ToString()));
             Assert.Equal(4, file.loadExamForLevel(3, false).questions.Count);
             Assert.Null(file.loadExamForLevel(5, false));
+        }
+
+        [Fact]
+        public void menuHiddenForTheModeChoiceShowsWhenTheCourseIsThere()
+        {
+            TestEnvironment.writePackage("1.0.0.asd", "1.0.0", "2026-12-01 10:00:00");
+            // signed in, so reading the course brings no welcome alert
+            TestEnvironment.signIn("ivanov", "qwe123");
+            AppDependencies.instance.progressManager.setModeSelected(true);
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            MainMenuForm menu = new MainMenuForm();
+
+            // as ModeSelectForm after MainMenu_Shown has hidden the menu
+            menu.modeSelected(new Form());
+            Assert.True(menu.Visible);
+            Control lections = menu.Controls.Find("buttonLections", true)[0];
+            for (int i = 0; i < 300 && !lections.Visible; i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.True(lections.Visible);
+            menu.Dispose();
         }
 
         [Fact]
