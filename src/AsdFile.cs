@@ -10,7 +10,7 @@ namespace Lorlevex
 {
     public class AsdFile
     {
-		private ZipFile z;
+		private ZipFile zip;
 
 		private static readonly string QUESTIONS_IMAGES = "questions/images/";
 
@@ -27,11 +27,11 @@ namespace Lorlevex
 			var path = Path.Combine(FileUtils.getAsdFilesDirectory(), name);
 			try
 			{
-				z = new ZipFile(path);
-				z.Password = Helpers.sha256(Helpers.sha256("qwerty") + Helpers.sha256("self"));
+				zip = new ZipFile(path);
+				zip.Password = Helpers.sha256(Helpers.sha256("qwerty") + Helpers.sha256("self"));
 
 				// Zip entries
-				foreach (ZipEntry e in z.Entries)
+				foreach (ZipEntry e in zip.Entries)
 				{
 					extracted.Add(e.FileName, e);
 				}
@@ -108,19 +108,18 @@ namespace Lorlevex
 			catch (Exception e)
 			{
 				// The zip holds the file open until it is disposed.
-				z?.Dispose();
+				zip?.Dispose();
 				File.Delete(path);
 				throw e;
 			}
 		}
 		private string getStringFromZip(string path)
 		{
-			ZipEntry questionsEntry = extracted[path];
+			ZipEntry entry = extracted[path];
 			MemoryStream stream = new MemoryStream();
-			questionsEntry.Extract(stream);
+			entry.Extract(stream);
 			stream.Position = 0;
-			string text = new StreamReader(stream).ReadToEnd();
-			return text;
+			return new StreamReader(stream).ReadToEnd();
 		}
 		private MemoryStream getStreamFromZip(string path)
 		{
@@ -136,22 +135,20 @@ namespace Lorlevex
 
 		public List<Theme> getAvailableTrainingThemes(int visibleTrainingsLevel)
 		{
-			int level = visibleTrainingsLevel;
 			List<Theme> availableThemes = new List<Theme>();
 			foreach (var theme in themes)
 			{
-				if (theme.theme_id <= level && theme != themes[themes.Count - 1])
+				if (theme.theme_id <= visibleTrainingsLevel && theme != themes[themes.Count - 1])
 					availableThemes.Add(theme);
 			}
 			return availableThemes;
 		}
 		public List<Theme> getAvailableLectionNames(int visibleLectionsLevel)
 		{
-			int level = visibleLectionsLevel;
 			List<Theme> availableThemes = new List<Theme>();
 			foreach (var theme in themes)
 			{
-				if (theme.theme_id <= level)
+				if (theme.theme_id <= visibleLectionsLevel)
 					availableThemes.Add(theme);
 			}
 			return availableThemes;
@@ -286,8 +283,8 @@ namespace Lorlevex
 				JObject answerJson = (JObject)answers[i];
 				int themeNumber = (int)answerJson["theme_id"];
 				int questionNumber = (int)answerJson["question_id"];
-				string answer = $"{themeNumber}_{questionNumber}.jpg";
-				copyQuestionImage(answer);
+				string imageName = $"{themeNumber}_{questionNumber}.jpg";
+				copyQuestionImage(imageName);
 			}
 			var viewerHtml = FileUtils.readStringFromAssets("viewer.html");
 			var rj = "var result = " + resultJson.ToString()+";";
@@ -325,7 +322,7 @@ namespace Lorlevex
 
 		public void close()
 		{
-			z.Dispose();
+			zip.Dispose();
 		}
 	}
 }

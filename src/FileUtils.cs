@@ -95,8 +95,7 @@ namespace Lorlevex
         public static string GetFileUri(string path)
         {
             // The path must be absolute; a relative path throws UriFormatException.
-            string path2 = new Uri(path).AbsoluteUri;
-            return path2;
+            return new Uri(path).AbsoluteUri;
         }
 
         //выделяет временную папку, гарантированно существующую

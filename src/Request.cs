@@ -1,15 +1,15 @@
-using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
 
 namespace Lorlevex
 {
     internal class Request
     {
 		public string endpoint;
-		public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> fields;
-		public Request(string e, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> f)
+		public List<KeyValuePair<string, string>> fields;
+		public Request(string endpoint, List<KeyValuePair<string, string>> fields)
 		{
-			endpoint = e;
-			fields = f;
+			this.endpoint = endpoint;
+			this.fields = fields;
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace Lorlevex
             questions = new List<Question>(q);
             initialQuestionsCount = questions.Count;
             trainingTheme = t;
-            exam = (Exam)null;
+            exam = null;
             mFile = file;
         }
 
@@ -42,7 +42,7 @@ namespace Lorlevex
             questions = new List<Question>(q);
             initialQuestionsCount = questions.Count;
             exam = e;
-            trainingTheme = (Theme)null;
+            trainingTheme = null;
             mFile = file;
         }
 
