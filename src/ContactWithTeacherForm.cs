@@ -25,7 +25,7 @@ namespace Lorlevex
 			this.Icon = Icon.ExtractAssociatedIcon(Application.ExecutablePath);
 		}
 
-		private void AskTeacherForm_Load(object sender, EventArgs e)
+		private void ContactWithTeacherForm_Load(object sender, EventArgs e)
 		{
 			isRegistered = deps.authManager.getCurrentToken().isRegistered;
 			if (isRegistered)
@@ -51,8 +51,8 @@ namespace Lorlevex
 
 		public void success(int tag, JObject response)
 		{
-			string title = (string)(((JObject)response["data"])["title"]);
-			string message = (string)((JObject)response["data"])["message"];
+			string title = (string)response["data"]["title"];
+			string message = (string)response["data"]["message"];
 			UIHelpers.showAlert(title, message);
 			Close();
 		}
@@ -184,7 +184,7 @@ namespace Lorlevex
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Задать вопрос";
-			this.Load += new EventHandler(this.AskTeacherForm_Load);
+			this.Load += new EventHandler(this.ContactWithTeacherForm_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

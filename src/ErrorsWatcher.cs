@@ -22,9 +22,9 @@ namespace Lorlevex
             
             DateTime lastSend = Helpers.dateFromString(ProgressManager.getLastSendDateString());
             long seconds = Helpers.getDatesDeltaInSeconds(DateTime.Now, lastSend);
-            int autoUndlockSecs = ProgressManager.getAutoUnlockDurationInHours();
+            int autoUnlockHours = ProgressManager.getAutoUnlockDurationInHours();
             // The setting is in hours: 24 means 86400 seconds since the last send.
-            if (seconds > 3600*autoUndlockSecs)
+            if (seconds > 3600*autoUnlockHours)
             {
                 resetCounter();
             }
@@ -48,7 +48,7 @@ namespace Lorlevex
         }
         private static bool isErrorsLimitReached()
         {
-            return ProgressManager.currentErrorsCount() >= ProgressManager.getMaxErrors(); ;
+            return ProgressManager.currentErrorsCount() >= ProgressManager.getMaxErrors();
         }
         public static bool isThemesLimitReached()
         {

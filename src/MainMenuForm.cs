@@ -40,7 +40,7 @@ namespace Lorlevex
             this.Icon = Icon.ExtractAssociatedIcon(Application.ExecutablePath);
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainMenu_Load(object sender, EventArgs e)
         {
             viewHideButtons();
         }
@@ -410,8 +410,8 @@ namespace Lorlevex
                 // The dates are compared as strings, so any difference from the server triggers
                 // the prompt, not only a newer date.
                 string currentModelDate = deps.dataManager.getLastVersionFile().asdFileDate;
-                string sserverModelDate = (string)response["date"];
-                if (!currentModelDate.Equals(sserverModelDate))
+                string serverModelDate = (string)response["date"];
+                if (!currentModelDate.Equals(serverModelDate))
                 {
                     showUpdatesAvailable(response);
                     return;
@@ -468,7 +468,7 @@ namespace Lorlevex
                 return;
             }
             // Не предупреждать о повторном входе
-            if (errorCode == 6)
+            if (errorCode == LorlevexApi.ERROR_CODE_USER_BLOCKED)
             {
                 return;
             }
@@ -476,7 +476,7 @@ namespace Lorlevex
             string message;
             // Error code -1 gets the network message. Every other code gets the
             // contact-the-teacher message.
-            if (errorCode == -1)
+            if (errorCode == LorlevexApi.ERROR_CODE_NO_NETWORK)
             {
                 message = "Пожалуйста, проверьте подключение к сети Интернет";
             }
@@ -774,7 +774,7 @@ namespace Lorlevex
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Автоселф";
             this.Activated += new System.EventHandler(this.MainMenu_Activated);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.MainMenu_Load);
             this.Shown += new System.EventHandler(this.MainMenu_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
