@@ -89,7 +89,7 @@ namespace Lorlevex
         private void ListBox1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             int index = listBox1.IndexFromPoint(e.Location);
-            if (index == -1 || index < 0)
+            if (index < 0)
             {
                 return;
             }

@@ -58,10 +58,10 @@ namespace Lorlevex
                 notifyStatesUpdated();
                 return;
             }
-            JObject inf = (JObject)serverJSON[serverLectionId];
+            JObject serverInf = (JObject)serverJSON[serverLectionId];
 
-            string url = (string)inf["https_link"];
-            string date = (string)inf["date"];
+            string url = (string)serverInf["https_link"];
+            string date = (string)serverInf["date"];
 
             // The name lection{theme_id}.asd does not match the version pattern, so
             // getAvailableAsdFiles skips it, and prepareDownloadedFile deletes it as a
